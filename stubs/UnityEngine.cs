@@ -108,6 +108,18 @@ namespace UnityEngine
         {
             return (a - b).magnitude;
         }
+
+        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+        {
+            Vector3 way = target - current;
+            float length = way.magnitude;
+            if (length <= maxDistanceDelta)
+            {
+                return target;
+            }
+            float part = maxDistanceDelta / length;
+            return new Vector3(current.x + way.x * part, current.y + way.y * part, current.z + way.z * part);
+        }
     }
 
     public static class Debug
