@@ -101,9 +101,9 @@ public class LapManager : MonoBehaviour
                 Invoke("waitFun2", 2f);
             }
 
-            // On the last waypoint the index is not reset, so later frames in range keep passing
-            // through this block; the CurrentLap != TotalLaps guard stops the lap count from
-            // rising past TotalLaps.
+            // On the last waypoint the index goes back to 0 for the next lap; after the final lap
+            // it stays, so later frames in range keep passing through this block and the
+            // CurrentLap != TotalLaps guard stops the lap count from rising past TotalLaps.
             if ((TotalWaypoints.Length - 1) == CurrentWaypointnumber)
             {
                 // Lap is counted at the last waypoint, e.g. TotalLaps 1 ends the race on the first
@@ -111,7 +111,11 @@ public class LapManager : MonoBehaviour
                 if (CurrentLap != TotalLaps)
                 {
                     CurrentLap++;
-                    PlayerManager.LapNo = 1;
+                    PlayerManager.LapNo = CurrentLap;
+                    if (CurrentLap != TotalLaps)
+                    {
+                        CurrentWaypointnumber = 0;
+                    }
                 }
                 Debug.Log("WayPoint"+CurrentLap.ToString()+"totl "+ TotalLaps.ToString());
                 if (CurrentLap == TotalLaps)
@@ -143,8 +147,8 @@ public class LapManager : MonoBehaviour
                 CurrentWaypointnumber++;
             }
             Debug.Log("Enter WayPoint"+CurrentWaypointnumber.ToString());
-            // Still runs on the last waypoint, where the index is unchanged, so it re-points at
-            // the same waypoint.
+            // Still runs on the last waypoint after the final lap, where the index is unchanged, so
+            // it re-points at the same waypoint.
             CurrentWaypoint = TotalWaypoints[CurrentWaypointnumber].gameObject;
             
         }
@@ -179,6 +183,10 @@ public class LapManager : MonoBehaviour
                 {
                     PlayerManager.LapNo = 2;
                     CurrentLap++;
+                    if (CurrentLap != TotalLaps)
+                    {
+                        CurrentWaypointnumber = 0;
+                    }
                 }
                 if (CurrentLap == TotalLaps && GlobalScripts.CurrLevelIndex == 1)
                 {
@@ -244,6 +252,10 @@ public class LapManager : MonoBehaviour
                 {
                     PlayerManager.LapNo = 3;
                     CurrentLap++;
+                    if (CurrentLap != TotalLaps)
+                    {
+                        CurrentWaypointnumber = 0;
+                    }
                 }
                 if (CurrentLap == TotalLaps && GlobalScripts.CurrLevelIndex == 2)
                 {
@@ -294,6 +306,10 @@ public class LapManager : MonoBehaviour
                 {
                     PlayerManager.LapNo = 4;
                     CurrentLap++;
+                    if (CurrentLap != TotalLaps)
+                    {
+                        CurrentWaypointnumber = 0;
+                    }
                 }
                 if (CurrentLap == TotalLaps && GlobalScripts.CurrLevelIndex == 3)
                 {
@@ -330,6 +346,10 @@ public class LapManager : MonoBehaviour
                 {
                     PlayerManager.LapNo = 5;
                     CurrentLap++;
+                    if (CurrentLap != TotalLaps)
+                    {
+                        CurrentWaypointnumber = 0;
+                    }
                 }
                 if (CurrentLap == TotalLaps && GlobalScripts.CurrLevelIndex == 4)
                 {

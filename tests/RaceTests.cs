@@ -53,6 +53,23 @@ public class RaceTests
             Assert.Equal(Enumerable.Range(0, level + 2), lapNos);
             Assert.Equal(1, race.Cars[0].CurrentLap);
         }
+
+        for (int level = 0; level <= 4; level++)
+        {
+            race = NewRace(level, 3, 100f);
+            car = race.Cars[0];
+            car.TotalLaps = 2;
+            for (int frame = 0; frame < 400 && car.CurrentLap == 0; frame++)
+            {
+                race.Frame();
+            }
+            race.Frame();
+            Assert.Equal(new[] { 1, 0 }, new[] { car.CurrentLap, car.CurrentWaypointnumber });
+            PlayUntilDecided(race);
+            Assert.Equal(2, car.CurrentLap);
+            Assert.Equal(level == 0 ? 2 : level + 1, PlayerManager.LapNo);
+            Assert.True(GlobalScripts.Levelsuccesflag);
+        }
     }
 
     [Fact]
