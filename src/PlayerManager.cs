@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class PlayerManager : MonoBehaviour
 {
-    [HeaderAttribute("Selected Player")]
+    [Header("Selected Player")]
     public GameObject[] selectedPlayer;
 
     int selected = 0;
@@ -132,6 +132,6 @@ public class PlayerManager : MonoBehaviour
         // CompareDistanceToOthers skips. The result is also read by LapManager's finish check
         // through posit.
         posit = playerLap.CompareDistanceToOthers (opponentCars);
-        playerPosText.text = string.Empty + posit.ToString();
+        playerPosText.text = posit.ToString();
 	}
 }
