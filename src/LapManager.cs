@@ -18,9 +18,9 @@ public class LapManager : MonoBehaviour
 
     public Transform target;
 	
-    private bool status = false;
+    private bool dummy1Split = false;
 
-    private bool txt = false;
+    private bool dummy2Split = false;
 	/// <summary>
 	/// CurrentWaypointnumber must already be a valid index into TotalWaypoints here, or this throws
 	/// before the first frame.
@@ -82,20 +82,20 @@ public class LapManager : MonoBehaviour
         {
 
             //If Player Enter the first Waypoint
-            if (CurrentWaypointnumber == 1 && status == false)
+            if (CurrentWaypointnumber == 1 && dummy1Split == false)
             {
                 // The flag keeps the dummy1 animation from restarting every frame the car stays
                 // within range of waypoint 1.
-                status = true;
+                dummy1Split = true;
                 GameObject.FindWithTag("dummy1").rigidbody.useGravity = true;
                 GameObject.FindWithTag("dummy1").GetComponent<Animation>().Play("split");
                 // Name-based Invoke, so renaming waitFun1 silently stops the return to idle.
                 Invoke("waitFun1", 2f);
             }
             //If Player Enter the second Waypoint
-            if (CurrentWaypointnumber == 2 && txt == false)
+            if (CurrentWaypointnumber == 2 && dummy2Split == false)
             {
-                txt = true;
+                dummy2Split = true;
                 GameObject.FindWithTag("dummy2").rigidbody.useGravity = true;
                 GameObject.FindWithTag("dummy2").GetComponent<Animation>().Play("split");
                 Invoke("waitFun2", 2f);
@@ -161,9 +161,9 @@ public class LapManager : MonoBehaviour
         if (Vector3.Distance(transform.position, TotalWaypoints[CurrentWaypointnumber].position) < 50f)
         {
             Debug.Log("Enter  Leve2" + CurrentWaypointnumber);
-            if (CurrentWaypointnumber == 3 && txt == false)
+            if (CurrentWaypointnumber == 3 && dummy2Split == false)
             {
-                txt = true;
+                dummy2Split = true;
                 GameObject.FindWithTag("dummy2").rigidbody.useGravity = true;
                 GameObject.FindWithTag("dummy2").GetComponent<Animation>().Play("split");
                 Invoke("waitFun2", 2f);
@@ -222,17 +222,17 @@ public class LapManager : MonoBehaviour
         {
 
             //If Player Enter the first Waypoint
-            if (CurrentWaypointnumber == 1 && status == false)
+            if (CurrentWaypointnumber == 1 && dummy1Split == false)
             {
-                status = true;
+                dummy1Split = true;
                 GameObject.FindWithTag("dummy1").rigidbody.useGravity = true;
                 GameObject.FindWithTag("dummy1").GetComponent<Animation>().Play("split");
                 Invoke("waitFun1", 2f);
             }
             //If Player Enter the second Waypoint
-            if (CurrentWaypointnumber == 2 && txt == false)
+            if (CurrentWaypointnumber == 2 && dummy2Split == false)
             {
-                txt = true;
+                dummy2Split = true;
                 GameObject.FindWithTag("dummy2").rigidbody.useGravity = true;
                 GameObject.FindWithTag("dummy2").GetComponent<Animation>().Play("split");
                 Invoke("waitFun2", 2f);
@@ -400,7 +400,7 @@ public class LapManager : MonoBehaviour
     /// </summary>
     public int CompareDistanceToOthers (LapManager[] laps)
     {
-        int num = 1;
+        int place = 1;
         for (int i = 0; i < laps.Length; i++)
         {
             // The caller's own entry in laps is skipped, so passing the full array including this
@@ -417,7 +417,7 @@ public class LapManager : MonoBehaviour
                         {
                             continue;
                         }
-                        num++;
+                        place++;
                     }
                     else if (CurrentWaypointnumber > laps[i].CurrentWaypointnumber)
                     {
@@ -425,23 +425,23 @@ public class LapManager : MonoBehaviour
                     }
                     else if (CurrentWaypointnumber < laps[i].CurrentWaypointnumber)
                     {
-                        num++;
+                        place++;
                     }
                     else
                     {
-                        num++;
+                        place++;
                         Debug.Log("Second");
                     }
 
                 }
                 else if (laps[i].CurrentLap > CurrentLap)
                 {
-                    num++;
+                    place++;
                     Debug.Log("Lap Is Differernt");
                 }
             }
         }
-        return num;
+        return place;
     }
 
 
